@@ -1,0 +1,12 @@
+/// <summary>
+/// Explicit values keep saved integers mapped to the same states.
+/// </summary>
+[System.Serializable]
+public enum CharacterState
+{
+	Idle = 0,
+	Walking = 1,
+	Trotting = 2,
+	Running = 3,
+	Jumping = 4,
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+[System.Serializable]
+public class defaultProjectile : MonoBehaviour
+{
+	public float damage = 100;
+	public GameObject explosion;
+	public GameObject HitEnemyExplosion;
+		
+	void FixedUpdate ()
+	{
+		rigidbody.AddForce(transform.TransformDirection(Vector3.forward) * 600);
+	}
+
+	void OnCollisionEnter (Collision collision)
+	{
+		ContactPoint contact = collision.contacts[0];
+				
+		if (collision.gameObject.tag == "Enemy")
+		{
+			GameObject enemy;
+			enemy = collision.gameObject;
+			// Damage 100 sends 3000. DontRequireReceiver skips enemies that lack ApplyDamage.
+			enemy.SendMessage("ApplyDamage", damage*30, SendMessageOptions.DontRequireReceiver);
+			Destroy(gameObject);
+		}
+
+		if (collision.gameObject.tag == "Terrain")
+		{
+			// The explosion spawns 2 units out along the contact normal, clear of the struck
+			// surface.
+			GameObject t = (GameObject)Instantiate(explosion,contact.point+contact.normal*2,Quaternion.identity);
+			Destroy(gameObject);
+		}
+				
+		// Enemy hits also reach this block, so they spawn the explosion too.
+		if (collision.gameObject.tag == "Enemy")
+		{
+			GameObject t = (GameObject)Instantiate(explosion,contact.point+contact.normal*2,Quaternion.identity);
+			Destroy(gameObject);
+		}
+	}
+}
