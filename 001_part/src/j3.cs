@@ -45,8 +45,8 @@ public class J3 : MonoBehaviour
 	void FireHomingMissles ()
 	{
 
-		// enemys[currentTarget] is read before the ammo check; SetCurrentTarget can leave the
-		// index equal to Count, which is out of range.
+		// enemys[currentTarget] is read before the ammo check; SetCurrentTarget keeps the index
+		// on the last entry at most.
 		if (enemys.Count > 0 && 
 			Input.GetMouseButtonDown (1) && 
 			Vector3.Distance (transform.position, enemys [currentTarget].transform.position) < 15 && missleAmmo > 0) {
@@ -353,14 +353,14 @@ public class J3 : MonoBehaviour
 
 		currentTarget = newTarget;
 		
+		if (currentTarget > enemys.Count - 1) {
+			
+			currentTarget = enemys.Count - 1;
+		}
+		
 		if (currentTarget < 0) {
 
 			currentTarget = 0;
-		}
-		
-		else if (currentTarget > enemys.Count) {
-			
-			currentTarget = enemys.Count;
 		}
 	}
 
