@@ -122,6 +122,7 @@ public class J3Tests
 		Play.Run("100");
 		GameObject near = Target, far = Host.Live.First(o => o.name == "eyeBot" && o.transform.position.z > 20);
 		Assert.Equal("shoot", near.animation.playing);
+		Assert.True(near.transform.Find("lookAtMesh/gun").audio.isPlaying);
 		Assert.Equal("idle", far.animation.playing);
 		Assert.Contains(Host.Live, o => o.tag == "bulletEnemy");
 		Assert.InRange(player.GetHealth(), 80, 99);
