@@ -56,7 +56,7 @@ namespace UnityEngine
 	public class GUIStyle { }
 	public class Camera : Behaviour { }
 	public class GUIText : Behaviour { public string text; }
-	public class GUITexture : Behaviour { public Texture texture; public Rect pixelInset; }
+	public class GUITexture : Behaviour { public Rect pixelInset; }
 
 	public class AudioSource : Behaviour
 	{

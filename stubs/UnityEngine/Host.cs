@@ -95,13 +95,14 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogError(e); }
 		}
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = Copy(source, map, null);
 			copy.name = source.name + "(Clone)";
-			if (position != null) { copy.transform.position = position.Value; copy.transform.rotation = rotation; }
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
 				for (Type t = pair.Key.GetType(); pair.Key is Component && t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

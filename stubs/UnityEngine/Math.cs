@@ -162,8 +162,8 @@ namespace UnityEngine
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public float xMin { get => x; set { width += x - value; x = value; } }
 		public float xMax { get => x + width; set => width = value - x; }
-		public float yMin { get => y; set { height += y - value; y = value; } }
-		public float yMax { get => y + height; set => height = value - y; }
+		public float yMin => y;
+		public float yMax => y + height;
 		public bool Contains(Vector2 p) => p.x >= x && p.x < xMax && p.y >= y && p.y < yMax;
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "(x:{0:0.##}, y:{1:0.##}, width:{2:0.##}, height:{3:0.##})", x, y, width, height);
 	}
