@@ -11,12 +11,12 @@ public class MenuTests
 		Assert.Equal(0, Application.loadedLevel);
 		Play.Run("1");
 		Assert.True(Play.Run("1 mouse0 mouse=512,414") == false && Host.quit);
-		System.IO.StringWriter log = new System.IO.StringWriter();
-		System.Console.SetOut(log);
-		Play.Level("Menu");
-		Play.Run("1 mouse0 mouse=512,354");
-		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-		Assert.Equal("AdMob: initialised|AdMob: small banner shown|AdMob: game over, an interstitial ad would show here|", log.ToString().Replace('\n', '|'));
+		string log = Play.Log(() =>
+		{
+			Play.Level("Menu");
+			Play.Run("1 mouse0 mouse=512,354");
+		});
+		Assert.Equal("AdMob: initialised|AdMob: small banner shown|AdMob: game over, an interstitial ad would show here|", log.Replace('\n', '|'));
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.NotNull(Play.Obj("spider1"));
 	}

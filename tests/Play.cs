@@ -20,6 +20,16 @@ static class Play
 	}
 
 	public static bool Run(string command) => Example.Command(command);
+
+	/// <summary>What the game writes to standard output while it does the given work.</summary>
+	public static string Log(System.Action work)
+	{
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		work();
+		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
+		return log.ToString();
+	}
 	public static GameObject Obj(string name) => Host.Named(name);
 	public static int Count(string name) => Host.Live.Count(o => o.name == name);
 	public static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -76,13 +75,14 @@ public class TankTests
 		Assert.Equal(0, Width("ReloadBar"));
 		Play.Run("1 mouse0");
 		Assert.True(tank.rigidbody.velocity.z < 0);
-		float shot = (float)Play.Get(Play.Obj("Cannon").GetComponent<MainCannon>(), "lastTime");
+		float LastShot() => (float)Play.Get(Play.Obj("Cannon").GetComponent<MainCannon>(), "lastTime");
+		float shot = LastShot();
 		Play.Run("36 mouse0");
 		Assert.InRange(Width("ReloadBar"), 95, 100);
 		Play.Run("36 mouse0");
-		Assert.Equal(shot, (float)Play.Get(Play.Obj("Cannon").GetComponent<MainCannon>(), "lastTime"));
+		Assert.Equal(shot, LastShot());
 		Play.Run("3 mouse0");
-		Assert.InRange((float)Play.Get(Play.Obj("Cannon").GetComponent<MainCannon>(), "lastTime"), shot + 1.5f, shot + 1.53f);
+		Assert.InRange(LastShot(), shot + 1.5f, shot + 1.53f);
 	}
 
 	[Fact]
@@ -217,11 +217,7 @@ public class TankTests
 	[Fact]
 	public void GuiItemTurnsAboutItsCentreFlagSpinsAndTheLicenceLogsOnce()
 	{
-		StringWriter log = new StringWriter();
-		System.Console.SetOut(log);
-		Start();
-		System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
-		Assert.Single(log.ToString().Split('\n'), l => l.StartsWith("Jordan Vale"));
+		Assert.Single(Play.Log(Start).Split('\n'), l => l.StartsWith("Jordan Vale"));
 		RotatableGuiItem item = Play.Obj("Compass").GetComponent<RotatableGuiItem>();
 		Assert.Equal(100 * Time.time, item.angle, 2);
 		Assert.Equal(new Rect(136, 36, 128, 128), Play.Get(item, "rect"));

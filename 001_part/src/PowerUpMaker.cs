@@ -50,9 +50,11 @@ public class PowerUpMaker : MonoBehaviour
 			return 0;
 		}
 
-		if (GameObject.FindWithTag (kinds [kind]) != null) {
+		GameObject taken = GameObject.FindWithTag (kinds [kind]);
 
-			Destroy (GameObject.FindWithTag (kinds [kind]));
+		if (taken != null) {
+
+			Destroy (taken);
 		}
 
 		waited [kind] += Time.deltaTime;

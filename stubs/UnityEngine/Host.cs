@@ -103,14 +103,14 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			foreach (KeyValuePair<Object, Object> pair in map)
-				for (Type t = pair.Key.GetType(); pair.Key is Component && t != typeof(Component); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-						if (t != typeof(MonoBehaviour) && t != typeof(Transform))
-						{
-							object value = f.GetValue(pair.Key);
-							f.SetValue(pair.Value, value is Object o && map.TryGetValue(o, out Object mapped) ? mapped : value);
-						}
+			// Fields are copied as they are, but references into the copied tree point at the copy; the engine's own bookkeeping stays.
+			foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
+				for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
+					foreach (FieldInfo f in t == typeof(MonoBehaviour) ? new FieldInfo[0] : t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					{
+						object value = f.GetValue(pair.Key);
+						f.SetValue(pair.Value, value is Object o && map.TryGetValue(o, out Object mapped) ? mapped : value);
+					}
 			foreach (GameObject o in copy.transform.Tree())
 				foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray()) Wake(b);
 			return map[original];
@@ -281,16 +281,18 @@ namespace UnityEngine
 			BoxCollider own = go.GetComponent<BoxCollider>();
 			Vector3 half = Vector3.zero;
 			if (own != null) { Bounds(own, out Vector3 min, out Vector3 max); half = (max - min) / 2; }
+			GameObject root = Host.Root(go);
+			List<BoxCollider> solids = own != null && own.isTrigger ? new List<BoxCollider>()
+				: Boxes().Where(c => !c.isTrigger && Host.Root(c.gameObject) != root && !ignored.Contains((own, c))).ToList();
 			for (int i = 0; i < 3 && move.magnitude > 1e-7f; i++)
 			{
 				float best = 1;
 				Vector3 normal = Vector3.zero;
-				if (own == null || !own.isTrigger)
-					foreach (BoxCollider c in Boxes().Where(c => !c.isTrigger && Host.Root(c.gameObject) != Host.Root(go) && !ignored.Contains((own, c))))
-					{
-						Bounds(c, out Vector3 min, out Vector3 max);
-						if (Enter(go.transform.position, move, min - half, max + half, out float t, out Vector3 n) && t < best) { best = t; normal = n; }
-					}
+				foreach (BoxCollider c in solids)
+				{
+					Bounds(c, out Vector3 min, out Vector3 max);
+					if (Enter(go.transform.position, move, min - half, max + half, out float t, out Vector3 n) && t < best) { best = t; normal = n; }
+				}
 				go.transform.position += move * best;
 				if (best >= 1) return;
 				go.transform.position += normal * skin;

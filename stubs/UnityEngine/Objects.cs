@@ -61,7 +61,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T>() where T : Component => (T)components.FirstOrDefault(c => c is T && !c.removed);
+		public T GetComponent<T>() where T : Component => (T)components.FirstOrDefault(c => c is T);
 		public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
@@ -70,23 +70,18 @@ namespace UnityEngine
 		public Animation animation => GetComponent<Animation>();
 		public Collider collider => GetComponent<Collider>();
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool received = false;
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
-				received |= Host.Call(b, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Deliver("SendMessage", new[] { this }, methodName, value, options);
 
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => Deliver("BroadcastMessage", transform.Tree(), methodName, value, options);
+
+		static void Deliver(string kind, IEnumerable<GameObject> targets, string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
-			foreach (GameObject o in transform.Tree())
+			foreach (GameObject o in targets.ToArray())
 				foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToArray())
 					received |= Host.Call(b, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+				Debug.LogError(kind + " " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name) => Host.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
