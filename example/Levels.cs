@@ -191,7 +191,8 @@ public static class Levels
 		GameObject wreck = Prefab(Make("TankWreck", 0, 0, 0));
 		GameObject shell = Prefab(Box(Make("Shell", 0, 0, 0), 0.3f, 0.3f, 0.6f));
 		shell.AddComponent<Rigidbody>();
-		shell.AddComponent<defaultProjectile>().explosion = explosion;
+		defaultProjectile projectile = shell.AddComponent<defaultProjectile>();
+		projectile.explosion = projectile.HitEnemyExplosion = explosion;
 		GameObject round = Prefab(Box(Make("MachineGunBullet", 0, 0, 0), 0.1f, 0.1f, 0.3f));
 		round.AddComponent<Rigidbody>();
 		round.AddComponent<j>();

@@ -98,6 +98,8 @@ public class J3Tests
 		J3.SetCurrentTarget(5);
 		Assert.Equal(J3.GetEnemyList().Count - 1, J3.GetCurrentTarget());
 		Play.Run("1 mouse1");
+		Play.Run("100");
+		Play.Run("10 mouse0");
 		Assert.Equal(0, Host.errors);
 	}
 
@@ -205,9 +207,9 @@ public class J3Tests
 		Play.Level("J3");
 		Play.Run("5");
 		Play.Run("1 escape");
-		Assert.True(Host.quit && Play.Obj("J3") == null && Cam.gameState == "makeSelection");
+		Play.Run("1");
+		Assert.True(!Host.quit && Play.Obj("J3") == null && Cam.gameState == "makeSelection");
 		Assert.True(Play.Obj("iconRetry").GetComponent<GUITexture>().enabled && !Play.Obj("cityAudio").audio.isPlaying);
-		Host.quit = false;
 		Cam.gameState = "mainMenu";
 		Play.Run("1");
 		Assert.True(Play.Obj("title").GetComponent<GUITexture>().enabled && Play.Obj("iconStart").GetComponent<GUITexture>().enabled);
@@ -217,5 +219,8 @@ public class J3Tests
 		Assert.True(Play.Obj("menuControls").GetComponent<GUITexture>().enabled);
 		Play.Run("1 escape");
 		Assert.Equal("mainMenu", Cam.gameState);
+		Play.Run("1");
+		Play.Run("1 escape");
+		Assert.True(Host.quit);
 	}
 }

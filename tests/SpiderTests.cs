@@ -68,6 +68,12 @@ public class SpiderTests
 		Assert.Null(spider);
 		Assert.Equal(1, enemyController.scores);
 		Assert.NotNull(Play.Obj("spiderExplosion(Clone)"));
+		// A spider that starts later keeps the score and the player's life.
+		float life = enemyController.playLife;
+		GameObject late = (GameObject)Object.Instantiate(Play.Obj("spider2"), new Vector3(0, 0.5f, 30), Quaternion.identity);
+		late.GetComponent<enemyController>().enabled = true;
+		Play.Run("1");
+		Assert.True(life < 500 && life == enemyController.playLife && enemyController.scores == 1);
 	}
 
 	[Fact]

@@ -5,6 +5,12 @@ using UnityEngine;
 /// </summary>
 public class MSPFps : MonoBehaviour {
 
+	// Life and score start afresh once a level, not each time an enemy starts.
+	void Awake(){
+		enemyController.playLife = 500;
+		enemyController.scores = 0;
+	}
+
 	public void Hit(int PowerofWeapon){
 		enemyController.playLife -= PowerofWeapon;
 	}

@@ -199,8 +199,8 @@ public class Cam: MonoBehaviour
 			
 			WinCondition (false);
 			
-			// Escape destroys the player and opens the retry or main menu choice; Update also
-			// quits on escape in play, and its GetKeyDown check sees the same press.
+			// Escape destroys the player and opens the retry or main menu choice; Update quits on
+			// escape only at the main menu.
 			if(Input.GetKey("escape")){
 				
 				Destroy(GameObject.Find ("J3"));
@@ -288,7 +288,7 @@ public class Cam: MonoBehaviour
 		}
 		
 		//quit game
-		if (gameState == "play" && Input.GetKeyDown ("escape")) {
+		if (gameState == "mainMenu" && Input.GetKeyDown ("escape")) {
 			
 			Application.Quit ();
 		}

@@ -9,7 +9,7 @@ public class enemyController : MonoBehaviour {
 	
 	CharacterController characterController;
 	/// <summary>
-	/// Static, so every enemy shares it, and each enemy's Start resets it to 500.
+	/// Static, so every enemy shares it; the player's MSPFps sets it to 500 when the level loads.
 	/// </summary>
 	public static float playLife;
 	GameObject player;
@@ -17,7 +17,7 @@ public class enemyController : MonoBehaviour {
 	int health;
 	float num;	
 	/// <summary>
-	/// Static and shared by all enemies; each enemy's Start resets it to 0.
+	/// Static and shared by all enemies; the player's MSPFps sets it to 0 when the level loads.
 	/// </summary>
 	public static int scores;
 	float lastThinkTime;
@@ -31,7 +31,6 @@ public class enemyController : MonoBehaviour {
 	Vector3 velocity = Vector3.zero;
 	
 	void Start () {
-		playLife = 500;
 		characterController = GetComponent<CharacterController>();
 		player = GameObject.Find ("Player");
 		
@@ -39,7 +38,6 @@ public class enemyController : MonoBehaviour {
 		
 		state = "idle";
 		health=20;
-		scores=0;
 		obj = this.gameObject;
 		isFall = false;
 	}

@@ -140,6 +140,9 @@ public class EyeBot : MonoBehaviour
 
 		J3.GetEnemyList().Remove(gameObject);
 
+		// Keeps the current target inside the shorter list.
+		J3.SetCurrentTarget(J3.GetCurrentTarget());
+
 		DestroyCursor ();
 
 		inTargetList = false;

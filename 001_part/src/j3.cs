@@ -162,8 +162,8 @@ public class J3 : MonoBehaviour
 	void Movement ()
 	{
 
-		// Uses ||, so movement runs unless both state is "die" and the game is won.
-		if (state != "die" || Cam.gameState != "victory") {
+		// Movement stops once the player dies or the game is won.
+		if (state != "die" && Cam.gameState != "victory") {
 
 			if (airborne == false && Input.GetKey ("space")) {
 

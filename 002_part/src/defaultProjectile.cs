@@ -33,10 +33,9 @@ public class defaultProjectile : MonoBehaviour
 			Destroy(gameObject);
 		}
 				
-		// Enemy hits also reach this block, so they spawn the explosion too.
 		if (collision.gameObject.tag == "Enemy")
 		{
-			GameObject t = (GameObject)Instantiate(explosion,contact.point+contact.normal*2,Quaternion.identity);
+			GameObject t = (GameObject)Instantiate(HitEnemyExplosion,contact.point+contact.normal*2,Quaternion.identity);
 			Destroy(gameObject);
 		}
 	}
