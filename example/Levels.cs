@@ -195,7 +195,7 @@ public static class Levels
 		projectile.explosion = projectile.HitEnemyExplosion = explosion;
 		GameObject round = Prefab(Box(Make("MachineGunBullet", 0, 0, 0), 0.1f, 0.1f, 0.3f));
 		round.AddComponent<Rigidbody>();
-		round.AddComponent<j>();
+		round.AddComponent<machineGunProjectile>();
 
 		GameObject tank = Box(Make("PantherTank", 0, 1.01f, 0, null, "Player"), 3, 2, 5);
 		tank.AddComponent<Rigidbody>();
