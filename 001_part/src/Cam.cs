@@ -58,10 +58,10 @@ public class Cam: MonoBehaviour
 		}
 	}
 
-	private void ControlsIconVIsibility (bool visible)
+	private void ControlsIconVisibility (bool visible)
 	{
 
-		menuControls.GetComponent<GUITexture>().enabled = visible;
+		menuControls.enabled = visible;
 
 
 		// Scale and inset are rewritten every GUI pass so the image keeps up with resolution
@@ -81,25 +81,22 @@ public class Cam: MonoBehaviour
 	private void GamePlayIconVisibility (bool visible)
 	{
 
-		bullet.GetComponent<GUITexture>().enabled = visible;
+		bullet.enabled = visible;
 		
-		health.GetComponent<GUITexture>().enabled = visible;
+		health.enabled = visible;
 
-		missle.GetComponent<GUITexture>().enabled = visible;
+		missle.enabled = visible;
 		
-		textHealth.GetComponent<GUIText>().enabled = visible;
+		textHealth.enabled = visible;
 
-		textAmmo.GetComponent<GUIText>().enabled = visible;
+		textAmmo.enabled = visible;
 
-		textMissleAmmo.GetComponent<GUIText>().enabled = visible;
+		textMissleAmmo.enabled = visible;
 
 
-		Rect r = new Rect (0, 0, Screen.width / 12, Screen.height / 8);
-		bullet.pixelInset = r;
-		Rect r2 = new Rect (0, 0, Screen.width / 12, Screen.height / 8);
-		health.pixelInset = r2;
-		Rect r3 = new Rect (0, 0, Screen.width / 12, Screen.height / 8);
-		missle.pixelInset = r3;
+		bullet.pixelInset = new Rect (0, 0, Screen.width / 12, Screen.height / 8);
+		health.pixelInset = new Rect (0, 0, Screen.width / 12, Screen.height / 8);
+		missle.pixelInset = new Rect (0, 0, Screen.width / 12, Screen.height / 8);
 
 		// Counters are refreshed only while the player exists; otherwise the last values stay on
 		// the labels.
@@ -127,10 +124,10 @@ public class Cam: MonoBehaviour
 	private void MainMenuIconVisibility (bool visible)
 	{	
 
-		title.GetComponent<GUITexture>().enabled = visible;
-		iconStart.GetComponent<GUITexture>().enabled = visible;
+		title.enabled = visible;
+		iconStart.enabled = visible;
 
-		iconControls.GetComponent<GUITexture>().enabled = visible;
+		iconControls.enabled = visible;
 		// The lock-on model spins 2 degrees per GUI call while the menu state runs, so its speed
 		// depends on how often OnGUI runs.
 		lockOnGUI.renderer.enabled = visible;
@@ -139,8 +136,8 @@ public class Cam: MonoBehaviour
 
 	void MakeSelection (bool visible)
 	{
-		iconRetry.GetComponent<GUITexture>().enabled = visible;
-		iconMainMenu.GetComponent<GUITexture>().enabled = visible;
+		iconRetry.enabled = visible;
+		iconMainMenu.enabled = visible;
 	}
 
 	/// <summary>
@@ -156,7 +153,7 @@ public class Cam: MonoBehaviour
 			
 			MainMenuIconVisibility (true);
 
-			ControlsIconVIsibility (false);
+			ControlsIconVisibility (false);
 
 			GamePlayIconVisibility (false);
 
@@ -174,7 +171,7 @@ public class Cam: MonoBehaviour
 				gameState = "mainMenu";
 			}
 
-			ControlsIconVIsibility (true);
+			ControlsIconVisibility (true);
 			
 			MainMenuIconVisibility (false);
 
@@ -193,7 +190,7 @@ public class Cam: MonoBehaviour
 			
 			MainMenuIconVisibility (false);
 			
-			ControlsIconVIsibility (false);
+			ControlsIconVisibility (false);
 
 			MakeSelection (false);
 			
@@ -230,7 +227,7 @@ public class Cam: MonoBehaviour
 			
 			MainMenuIconVisibility (false);
 			
-			ControlsIconVIsibility (false);
+			ControlsIconVisibility (false);
 
 			WinCondition (true);
 		} 
@@ -243,7 +240,7 @@ public class Cam: MonoBehaviour
 			
 			MainMenuIconVisibility (false);
 			
-			ControlsIconVIsibility (false);
+			ControlsIconVisibility (false);
 
 			WinCondition (true);
 		}
@@ -302,31 +299,31 @@ public class Cam: MonoBehaviour
 	{
 		if (gameState == "victory") {
 
-			iconVictory.GetComponent<GUITexture>().enabled = true;
+			iconVictory.enabled = true;
 
-			menuGameOver.GetComponent<GUITexture>().enabled = false;
+			menuGameOver.enabled = false;
 
-			iconRetry.GetComponent<GUITexture>().enabled = visible;
-			iconMainMenu.GetComponent<GUITexture>().enabled = visible;
+			iconRetry.enabled = visible;
+			iconMainMenu.enabled = visible;
 
 		} else if (gameState == "gameOver") {
 
 
 
-			menuGameOver.GetComponent<GUITexture>().enabled = true;
+			menuGameOver.enabled = true;
 
-			iconVictory.GetComponent<GUITexture>().enabled = false;
+			iconVictory.enabled = false;
 
-			iconRetry.GetComponent<GUITexture>().enabled = visible;
-			iconMainMenu.GetComponent<GUITexture>().enabled = visible;
+			iconRetry.enabled = visible;
+			iconMainMenu.enabled = visible;
 		} else {
 
-			menuGameOver.GetComponent<GUITexture>().enabled = false;
+			menuGameOver.enabled = false;
 
-			iconVictory.GetComponent<GUITexture>().enabled = false;
+			iconVictory.enabled = false;
 
-			iconRetry.GetComponent<GUITexture>().enabled = false;
-			iconMainMenu.GetComponent<GUITexture>().enabled = false;
+			iconRetry.enabled = false;
+			iconMainMenu.enabled = false;
 		}
 	}
 

@@ -190,12 +190,12 @@ public class EyeBot : MonoBehaviour
 			fireRate = 0f;
 
 			GameObject newBullet = (GameObject)Instantiate (bullet, 
-                                                            transform.Find ("bulletSpawn").transform.position, 
-                                                            transform.Find ("bulletSpawn").transform.rotation);
+                                                            transform.Find ("bulletSpawn").position, 
+                                                            transform.Find ("bulletSpawn").rotation);
 			
 			newBullet.tag = "bulletEnemy";
 
-			newBullet.GetComponent<Bullet> ().SetTarget (GameObject.Find ("J3") as GameObject);
+			newBullet.GetComponent<Bullet> ().SetTarget (GameObject.Find ("J3"));
 		}
 	}
 
@@ -330,11 +330,11 @@ public class EyeBot : MonoBehaviour
 			
 			if (GameObject.Find ("J3") != null) {
 				
-				if (Physics.Linecast (transform.position, theTarget.transform.position, out hit)) {
+				if (Physics.Linecast (transform.position, theTarget.position, out hit)) {
 					
 					if (hit.collider.gameObject.name == "J3") {
 						
-						if (theTarget.transform.position.y < transform.position.y) {
+						if (theTarget.position.y < transform.position.y) {
 							
 							float dist = Vector3.Distance (gameObject.transform.position, 
                                                            GameObject.Find ("J3").transform.position);

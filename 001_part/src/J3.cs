@@ -112,7 +112,7 @@ public class J3 : MonoBehaviour
                         .transform.Find ("lookAtMesh")
                         .renderer.isVisible) {
 
-						newBullet.GetComponent<Bullet> ().SetTarget (enemys [currentTarget] as GameObject);
+						newBullet.GetComponent<Bullet> ().SetTarget (enemys [currentTarget]);
 					}
 
 			}

@@ -51,8 +51,7 @@ public class MainCannon : MonoBehaviour
 		if((time - lastTime) >= reloadTime)
 		{
 			lastTime = time;
-			Rigidbody p;
-		    p = (Rigidbody)Instantiate(projectile,transform.position,transform.rotation);
+			Instantiate(projectile,transform.position,transform.rotation);
 			// Pushes the body along its local negative z, opposite to the shell's forward
 			// direction.
 			body.AddRelativeForce(0,0,-1);

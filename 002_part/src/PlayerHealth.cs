@@ -27,7 +27,7 @@ public class PlayerHealth : MonoBehaviour
 
 	void Lose()
 	{
-		GameObject tmpObj = (GameObject)Instantiate(tankWreck,transform.position,transform.rotation);
+		Instantiate(tankWreck,transform.position,transform.rotation);
 		Destroy(gameObject);
 	}
 		

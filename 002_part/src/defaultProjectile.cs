@@ -18,10 +18,8 @@ public class defaultProjectile : MonoBehaviour
 				
 		if (collision.gameObject.tag == "Enemy")
 		{
-			GameObject enemy;
-			enemy = collision.gameObject;
 			// Damage 100 sends 3000. DontRequireReceiver skips enemies that lack ApplyDamage.
-			enemy.SendMessage("ApplyDamage", damage*30, SendMessageOptions.DontRequireReceiver);
+			collision.gameObject.SendMessage("ApplyDamage", damage*30, SendMessageOptions.DontRequireReceiver);
 			Destroy(gameObject);
 		}
 
@@ -29,13 +27,13 @@ public class defaultProjectile : MonoBehaviour
 		{
 			// The explosion spawns 2 units out along the contact normal, clear of the struck
 			// surface.
-			GameObject t = (GameObject)Instantiate(explosion,contact.point+contact.normal*2,Quaternion.identity);
+			Instantiate(explosion,contact.point+contact.normal*2,Quaternion.identity);
 			Destroy(gameObject);
 		}
 				
 		if (collision.gameObject.tag == "Enemy")
 		{
-			GameObject t = (GameObject)Instantiate(HitEnemyExplosion,contact.point+contact.normal*2,Quaternion.identity);
+			Instantiate(HitEnemyExplosion,contact.point+contact.normal*2,Quaternion.identity);
 			Destroy(gameObject);
 		}
 	}

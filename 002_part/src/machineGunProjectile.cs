@@ -16,10 +16,8 @@ public class machineGunProjectile : MonoBehaviour
 		ContactPoint contact = collision.contacts[0];
 		if (collision.gameObject.tag == "Enemy")
 		{
-			GameObject enemy;
-			enemy = collision.gameObject;
 			// Damage 100 sends 3000. Objects without ApplyDamage are skipped silently.
-			enemy.SendMessage("ApplyDamage", damage*30, SendMessageOptions.DontRequireReceiver);
+			collision.gameObject.SendMessage("ApplyDamage", damage*30, SendMessageOptions.DontRequireReceiver);
 			Destroy(gameObject);
 		}
 		if (collision.gameObject.tag == "Terrain")
