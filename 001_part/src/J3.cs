@@ -304,7 +304,7 @@ public class J3 : MonoBehaviour
 		
 		if (other.tag == "powerUpMissle") {
 			
-			PowerUpMaker.jetPackQue--;
+			PowerUpMaker.missleQue--;
 
 			transform.Find("j3EnemyLookPoint").audio.Play ();
 

@@ -8,7 +8,7 @@ public class PowerUpMaker : MonoBehaviour
 {
 	public static int healthQue;
 	public static int ammoQue;
-	public static int jetPackQue;
+	public static int missleQue;
 
 	// Prefabs in the order of kinds.
 	public GameObject[] powerUps;
@@ -28,7 +28,7 @@ public class PowerUpMaker : MonoBehaviour
 
 		healthQue = 1;
 		ammoQue = 1;
-		jetPackQue = 1;
+		missleQue = 1;
 	}
 
 	void Update ()
@@ -36,7 +36,7 @@ public class PowerUpMaker : MonoBehaviour
 
 		healthQue += Restock (0, healthQue);
 		ammoQue += Restock (1, ammoQue);
-		jetPackQue += Restock (2, jetPackQue);
+		missleQue += Restock (2, missleQue);
 	}
 
 	/// <summary>
